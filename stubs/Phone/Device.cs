@@ -70,7 +70,7 @@ namespace Phone
                 while (ex is TargetInvocationException && ex.InnerException != null)
                     ex = ex.InnerException;
                 if (Application.Current != null)
-                    Application.Current.RaiseUnhandledException(ex);
+                    Application.Current.RaiseUnhandledException();
                 output.WriteLine("Unhandled exception: " + ex);
                 return false;
             }
@@ -109,14 +109,14 @@ namespace Phone
                 case "tap":
                     return Tap(named as UIElement, words.Length > 2 ? words[2] : null) || Nothing(line);
                 case "slide":
-                    if (named is Slider && words.Length > 2)
+                    if (named is Slider && words.Length > 2 && !double.IsNaN(Number(words[2])))
                     {
                         ((Slider)named).Value = Number(words[2]);
                         return true;
                     }
                     break;
                 case "drag":
-                    return (words.Length == 5 && Drag(page, Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4])))
+                    return (words.Length == 5 && words.Skip(1).All(w => !double.IsNaN(Number(w))) && Drag(page, Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4])))
                         || Nothing(line);
                 case "photo":
                     return Photo(page, rest) || Nothing(line);
@@ -146,7 +146,8 @@ namespace Phone
 
         private static double Number(string text)
         {
-            return double.Parse(text, CultureInfo.InvariantCulture);
+            double value;
+            return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : double.NaN;
         }
 
         private static string Text(double value)
@@ -220,7 +221,7 @@ namespace Phone
             PhoneHost.Chooser = null;
             PhoneApplicationService.Current.RaiseDeactivatedAndActivated();
             chooser.Complete(answer == "cancel" ? null : File.OpenRead(answer));
-            page.NavigatedTo(null);
+            page.NavigatedTo();
             return true;
         }
 

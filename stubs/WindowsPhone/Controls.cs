@@ -122,7 +122,7 @@ namespace System.Windows.Controls
     public class Slider : Control
     {
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(double), typeof(Slider),
-            new PropertyMetadata(0.0, (d, e) => ((Slider)d).OnValueChanged((double)e.OldValue, (double)e.NewValue)));
+            new PropertyMetadata(0.0, (d, e) => ((Slider)d).OnValueChanged()));
 
         public double Minimum { get; set; }
         public double Maximum { get; set; }
@@ -135,10 +135,10 @@ namespace System.Windows.Controls
 
         public event RoutedPropertyChangedEventHandler<double> ValueChanged;
 
-        private void OnValueChanged(double oldValue, double newValue)
+        private void OnValueChanged()
         {
             if (ValueChanged != null)
-                ValueChanged(this, new RoutedPropertyChangedEventArgs<double>(oldValue, newValue));
+                ValueChanged(this, new RoutedPropertyChangedEventArgs<double>());
         }
     }
 
@@ -223,15 +223,15 @@ namespace System.Windows.Controls
         {
         }
 
-        internal void NavigatedTo(Uri uri)
+        internal void NavigatedTo()
         {
-            OnNavigatedTo(new NavigationEventArgs(uri));
+            OnNavigatedTo(new NavigationEventArgs());
         }
 
-        internal void NavigatedFrom(Uri uri)
+        internal void NavigatedFrom()
         {
             OnNavigatingFrom(new NavigatingCancelEventArgs());
-            OnNavigatedFrom(new NavigationEventArgs(uri));
+            OnNavigatedFrom(new NavigationEventArgs());
         }
     }
 }

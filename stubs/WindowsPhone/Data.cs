@@ -11,7 +11,7 @@ namespace System.Windows.Data
         object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture);
     }
 
-    public enum BindingMode { OneWay, OneTime, TwoWay }
+    public enum BindingMode { OneWay, TwoWay }
 
     public class Binding
     {

@@ -103,7 +103,7 @@ namespace System.Data.Linq
         }
 
         /// <summary>
-        /// Adds the rows waiting for insertion, refusing them all when one's primary key is taken, and writes every table.
+        /// Adds the rows waiting for insertion, refusing a row whose primary key is taken, and writes every table.
         /// </summary>
         public void SubmitChanges()
         {

@@ -18,12 +18,6 @@ namespace System.Windows.Navigation
 
     public class NavigationEventArgs : EventArgs
     {
-        internal NavigationEventArgs(Uri uri)
-        {
-            Uri = uri;
-        }
-
-        public Uri Uri { get; private set; }
     }
 
     public class NavigatingCancelEventArgs : CancelEventArgs
@@ -32,12 +26,6 @@ namespace System.Windows.Navigation
 
     public class NavigationFailedEventArgs : EventArgs
     {
-        internal NavigationFailedEventArgs(Uri uri)
-        {
-            Uri = uri;
-        }
-
-        public Uri Uri { get; private set; }
     }
 
     public sealed class NavigationService
@@ -93,7 +81,6 @@ namespace Microsoft.Phone.Controls
         private readonly Queue<Action> pending = new Queue<Action>();
         private readonly Stack<Page> backStack = new Stack<Page>();
         private readonly NavigationService service;
-        private Uri current;
 
         public PhoneApplicationFrame()
         {
@@ -117,7 +104,7 @@ namespace Microsoft.Phone.Controls
 
         public void GoBack()
         {
-            pending.Enqueue(() => Show(backStack.Pop(), null));
+            pending.Enqueue(() => Show(backStack.Pop()));
         }
 
         public void RemoveBackEntry()
@@ -144,26 +131,25 @@ namespace Microsoft.Phone.Controls
             if (name == null)
             {
                 if (NavigationFailed != null)
-                    NavigationFailed(this, new NavigationFailedEventArgs(source));
+                    NavigationFailed(this, new NavigationFailedEventArgs());
                 return;
             }
             if (Page != null)
                 backStack.Push(Page);
             string cls = (string)XamlLoader.Read(assembly, name).Root.Attribute(XamlLoader.X + "Class");
-            Show((Page)Activator.CreateInstance(assembly.GetType(cls)), source);
+            Show((Page)Activator.CreateInstance(assembly.GetType(cls)));
         }
 
-        private void Show(Page page, Uri source)
+        private void Show(Page page)
         {
             if (Page != null)
-                Page.NavigatedFrom(source ?? current);
-            current = source ?? current;
+                Page.NavigatedFrom();
             Content = page;
             page.NavigationService = service;
-            page.NavigatedTo(source);
+            page.NavigatedTo();
             page.RaiseLoaded();
             if (Navigated != null)
-                Navigated(this, new NavigationEventArgs(source));
+                Navigated(this, new NavigationEventArgs());
         }
     }
 }

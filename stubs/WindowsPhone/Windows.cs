@@ -19,24 +19,10 @@ namespace System.Windows
 
     public class RoutedPropertyChangedEventArgs<T> : RoutedEventArgs
     {
-        public RoutedPropertyChangedEventArgs(T oldValue, T newValue)
-        {
-            OldValue = oldValue;
-            NewValue = newValue;
-        }
-
-        public T OldValue { get; private set; }
-        public T NewValue { get; private set; }
     }
 
     public class ApplicationUnhandledExceptionEventArgs : EventArgs
     {
-        public ApplicationUnhandledExceptionEventArgs(Exception ex)
-        {
-            ExceptionObject = ex;
-        }
-
-        public Exception ExceptionObject { get; private set; }
     }
 
     public class PropertyMetadata
@@ -53,15 +39,13 @@ namespace System.Windows
 
     public class DependencyPropertyChangedEventArgs
     {
-        internal DependencyPropertyChangedEventArgs(DependencyProperty property, object oldValue, object newValue)
+        internal DependencyPropertyChangedEventArgs(DependencyProperty property, object newValue)
         {
             Property = property;
-            OldValue = oldValue;
             NewValue = newValue;
         }
 
         public DependencyProperty Property { get; private set; }
-        public object OldValue { get; private set; }
         public object NewValue { get; private set; }
     }
 
@@ -96,7 +80,7 @@ namespace System.Windows
             object old = GetValue(dp);
             values[dp] = value;
             if (!Equals(old, value) && dp.Metadata.Callback != null)
-                dp.Metadata.Callback(this, new DependencyPropertyChangedEventArgs(dp, old, value));
+                dp.Metadata.Callback(this, new DependencyPropertyChangedEventArgs(dp, value));
         }
     }
 
@@ -141,7 +125,7 @@ namespace System.Windows
 
     public enum VerticalAlignment { Top, Center, Bottom, Stretch }
 
-    public enum MessageBoxResult { None, OK }
+    public enum MessageBoxResult { OK }
 
     public class ResourceDictionary : Dictionary<object, object>
     {
@@ -191,7 +175,7 @@ namespace System.Windows
         public HorizontalAlignment HorizontalAlignment { get; set; }
         public VerticalAlignment VerticalAlignment { get; set; }
         public ResourceDictionary Resources { get; private set; }
-        public FrameworkElement Parent { get; internal set; }
+        internal FrameworkElement Parent { get; set; }
 
         /// <summary>
         /// Inherited from the parent until set; setting it refreshes the bindings below.
@@ -234,11 +218,6 @@ namespace System.Windows
             return Names.TryGetValue(name, out found) ? found : null;
         }
 
-        public BindingExpression SetBinding(DependencyProperty dp, Binding binding)
-        {
-            return SetBinding(dp.Name, binding);
-        }
-
         internal BindingExpression SetBinding(string property, Binding binding)
         {
             BindingExpression expression = new BindingExpression(this, GetType().GetProperty(property), binding);
@@ -263,7 +242,7 @@ namespace System.Windows
     {
         internal Xml.Linq.XElement Content;
 
-        public DependencyObject LoadContent()
+        internal DependencyObject LoadContent()
         {
             return (DependencyObject)XamlLoader.Build(Content, null, null);
         }
@@ -287,10 +266,10 @@ namespace System.Windows
 
         public event EventHandler<ApplicationUnhandledExceptionEventArgs> UnhandledException;
 
-        internal void RaiseUnhandledException(Exception ex)
+        internal void RaiseUnhandledException()
         {
             if (UnhandledException != null)
-                UnhandledException(this, new ApplicationUnhandledExceptionEventArgs(ex));
+                UnhandledException(this, new ApplicationUnhandledExceptionEventArgs());
         }
 
         /// <summary>
