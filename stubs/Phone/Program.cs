@@ -1,4 +1,4 @@
-// The device's entry: feeds standard input to the device, one command a line.
+// The device's entry, part of the console stand-in for the phone: it feeds standard input to the device, one command a line.
 using System;
 
 namespace Phone
