@@ -35,10 +35,7 @@ namespace System.Windows.Media
     {
         public SolidColorBrush(Color color)
         {
-            Color = color;
         }
-
-        public Color Color { get; set; }
     }
 
     public class ImageSource : DependencyObject
