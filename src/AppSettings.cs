@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.IO;
 using System.IO.IsolatedStorage;
@@ -52,7 +53,15 @@ namespace _16Puzzle
               XmlSerializer xs = new XmlSerializer(typeof(AppSettings));
               // The "as" cast yields null if the file holds some other root type, and callers then
               // get a null Settings.
-              appSettings = xs.Deserialize(stream) as AppSettings;
+              try
+              {
+                  appSettings = xs.Deserialize(stream) as AppSettings;
+              }
+              catch (InvalidOperationException)
+              {
+                  // A corrupt or truncated file falls back to defaults; the next Save replaces it.
+                  appSettings = new AppSettings();
+              }
               stream.Close();
               stream.Dispose();
           }

@@ -226,8 +226,10 @@ namespace _16Puzzle
                     Solved = (Convert.ToInt32(MyApp.Tiles[c,r].Tag) == (((r - 1) * App.MaxCol + c))) ? Solved : false;
                 }
             }
-            if (Solved)
+            // A game is saved once; releases after it is solved wait for the next shuffle.
+            if (Solved && MyApp.IsPlaying)
             {
+                MyApp.IsPlaying = false;
                 // The score is saved before the message, so it is stored even if the app closes
                 // while the box is open.
                 SaveHighScore();
@@ -249,7 +251,7 @@ namespace _16Puzzle
             var currentplayer = from r in MyApp.db.Players
                                 where r.PlayerName == MyApp.CurrentPlayer
                                 select r;
-            // Every player row with the current name is updated, since names are not unique.
+            // PlayerName is the key, so this is the one row of the current player.
             foreach (Player currplayer in  currentplayer)
             {
                 // set the new score if that is better or null
@@ -318,8 +320,12 @@ namespace _16Puzzle
         {
             // Shuffle the tiles
             Shuffles = 0;
+            // A new game starts with no moves.
+            ResetGame();
+            MyApp.IsPlaying = true;
             Random rnd = new Random();
-            Random rnd2 = new Random();
+            // Seeded from the first, so the two never give the same sequence.
+            Random rnd2 = new Random(rnd.Next());
             // Each pass moves one random row and one random column, so the count rises by 2. The
             // number of passes comes from the app settings.
             for (int i = 1; i <= MyApp.Settings.Shuffles; i++)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
@@ -26,7 +27,7 @@ namespace _16Puzzle
 
         private void OK_click(object sender, EventArgs e)
         {
-            // Only an empty name is refused; names are not checked for duplicates.
+            // An empty name is refused, and so is a name that is taken (below).
             if (tbPlayerName.Text == "")
             {
                 MessageBox.Show("Please enter a playername.");
@@ -44,6 +45,12 @@ namespace _16Puzzle
                     // The database is created on the first player, which is why Cancel refuses
                     // while it does not exist.
                     MyApp.db.CreateDatabase();
+                }
+                // PlayerName is the key, so a name that is taken is refused before the insert.
+                if (MyApp.db.Players.Any(p => p.PlayerName == newPlayer.PlayerName))
+                {
+                    MessageBox.Show("This player already exists. Please enter another playername.");
+                    return;
                 }
                 // insert and submit data using the data context
                 MyApp.db.Players.InsertOnSubmit(newPlayer);

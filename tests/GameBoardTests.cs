@@ -64,15 +64,17 @@ namespace Tests
         }
 
         [Fact]
-        public void SolvingThePuzzle_SavesTheFewestMovesAndGamesPlayed()
+        public void SolvingThePuzzle_SavesTheFewestMovesAndGamesPlayed_OncePerGame()
         {
             Session session = WithPicture(0);
             Assert.DoesNotContain("Congratulations", session.Do("drag 10 10 112 0"));
             Assert.Contains("MessageBox: Congratulations. You solved the 16puzzle !", session.Do("drag 10 10 -112 0"));
-            Assert.Contains("Congratulations", session.Do("drag 10 10 0 112", "drag 10 10 0 -112"));
+            Assert.DoesNotContain("Congratulations", session.Do("drag 10 10 0 0"));
+            Assert.Contains("text tbMoves: 0", session.Do("menu shuffle", "screen"));
+            Assert.Contains("Congratulations", session.Do("drag 10 10 0 0"));
             string players = session.Do("back", "screen");
             Assert.Equal(0, ((App)Application.Current).Moves);
-            Assert.Contains("[0] Ann Games played: 2 High score: 2", players);
+            Assert.Contains("[0] Ann Games played: 2 High score: 1", players);
         }
     }
 }

@@ -20,15 +20,19 @@ namespace Tests
         }
 
         [Fact]
-        public void PlayerList_ShowsEveryPlayer_AlsoAfterARestart()
+        public void PlayerList_ShowsEveryPlayerOnce_AlsoAfterARestart()
         {
             Session session = new Session();
             session.Do("type tbPlayerName Ann", "menu ok", "photo cancel", "back");
             Assert.Contains("text PageTitle: players", session.Do("menu new player", "menu cancel", "screen"));
             session.Do("menu new player", "type tbPlayerName Bob", "menu ok", "photo cancel", "back");
+            Assert.Contains("MessageBox: This player already exists. Please enter another playername.",
+                session.Do("menu new player", "type tbPlayerName Ann", "menu ok"));
+            session.Do("menu cancel");
             string again = new Session(emptyStore: false).Do("screen");
             Assert.Contains("[0] Ann Games played: 0 High score: 0", again);
             Assert.Contains("[1] Bob Games played: 0 High score: 0", again);
+            Assert.DoesNotContain("[2]", again);
         }
 
         [Fact]
