@@ -324,7 +324,7 @@ namespace _16Puzzle
             ResetGame();
             MyApp.IsPlaying = true;
             Random rnd = new Random();
-            // Seeded from the first, so the two never give the same sequence.
+            // Seeded from the first, not both from the same clock tick.
             Random rnd2 = new Random(rnd.Next());
             // Each pass moves one random row and one random column, so the count rises by 2. The
             // number of passes comes from the app settings.
