@@ -40,7 +40,7 @@ namespace _16Puzzle
         /// Created with the App, so every page shares this one context over the on-device database
         /// file.
         /// </summary>
-        public PlayerDB db = new PlayerDB { };
+        public PlayerDB db = new PlayerDB();
 
         public bool FirstTime = true;
 

@@ -62,7 +62,7 @@ namespace _16Puzzle
             get { return MyApp.Moves; }
             set
             {
-                tbMoves.Text = (value).ToString();
+                tbMoves.Text = value.ToString();
                 MyApp.Moves = value;
             }
         }
@@ -111,15 +111,11 @@ namespace _16Puzzle
             {
                 // Old tiles must leave the canvas before the array is replaced, or they would stay
                 // visible without any handler state.
-                var _with1 = MyApp.Tiles;
-                int ub0 = _with1.GetUpperBound(0);
-                int ub1 = _with1.GetUpperBound(1);
-                for (int tr = _with1.GetLowerBound(0); tr <= ub0; tr++)
+                for (int tr = MyApp.Tiles.GetLowerBound(0); tr <= MyApp.Tiles.GetUpperBound(0); tr++)
                 {
-                    for (int tc = _with1.GetLowerBound(1); tc <= ub1; tc++)
+                    for (int tc = MyApp.Tiles.GetLowerBound(1); tc <= MyApp.Tiles.GetUpperBound(1); tc++)
                     {
-                            Tile aTile = _with1[tr, tc];
-                            cvMain.Children.Remove(aTile);
+                            cvMain.Children.Remove(MyApp.Tiles[tr, tc]);
                     }
                 }
             }
@@ -163,7 +159,7 @@ namespace _16Puzzle
         protected override void OnNavigatedTo(System.Windows.Navigation.NavigationEventArgs e)
         {
             WriteDebugAll("OnNavigatedTo - Top");
-            PageTitle.Text = "Player : " + (Application.Current as App).CurrentPlayer;
+            PageTitle.Text = "Player : " + MyApp.CurrentPlayer;
             // first time to this page. Remove the page for the new player
             if (MyApp.NewPlayer)
             {
@@ -223,7 +219,7 @@ namespace _16Puzzle
                 {
                     // Any tile whose Tag differs from its home position makes Solved false for
                     // good.
-                    Solved = (Convert.ToInt32(MyApp.Tiles[c,r].Tag) == (((r - 1) * App.MaxCol + c))) ? Solved : false;
+                    Solved = (Convert.ToInt32(MyApp.Tiles[c,r].Tag) == (r - 1) * App.MaxCol + c) ? Solved : false;
                 }
             }
             // A game is saved once; releases after it is solved wait for the next shuffle.
@@ -255,7 +251,7 @@ namespace _16Puzzle
             foreach (Player currplayer in  currentplayer)
             {
                 // set the new score if that is better or null
-                currplayer.HighScore = (currplayer.HighScore) > Moves || (currplayer.HighScore == 0) ? Moves : currplayer.HighScore;
+                currplayer.HighScore = currplayer.HighScore > Moves || (currplayer.HighScore == 0) ? Moves : currplayer.HighScore;
                 // set the games played
                 currplayer.GamesPlayed = currplayer.GamesPlayed + 1;
                 // submit changes to the database
@@ -384,13 +380,13 @@ namespace _16Puzzle
                 // The first column slot is read before snapping; its rounded left edge gives the
                 // new starting column. Left 250 gives round(250/112)=2, so pos 3.
                 double x = Canvas.GetLeft(MyApp.Tiles[1, rcMoving]);
-                int pos = (Convert.ToInt16(Math.Round(x / Tile.ColWidth, 0))) + 1;
+                int pos = Convert.ToInt16(Math.Round(x / Tile.ColWidth, 0)) + 1;
                 MoveRowByColNumber(pos);
             }
             if (IsColMoving)
             {
                 double y = Canvas.GetTop(MyApp.Tiles[rcMoving, 1]);
-                int pos = (Convert.ToInt16(Math.Round(y / Tile.RowHeight, 0))) + 1;
+                int pos = Convert.ToInt16(Math.Round(y / Tile.RowHeight, 0)) + 1;
                 MoveColByRowNumber(pos);
             }
             IsRowMoving =  IsColMoving = false;
@@ -406,7 +402,7 @@ namespace _16Puzzle
             for (int c = 1; c <= App.MaxCol; c++)
             {
                 // Moves tiles live with the finger; Row and Col stay unchanged until release.
-                Canvas.SetLeft(MyApp.Tiles[c, r], Canvas.GetLeft(MyApp.Tiles[c, r]) + d); ;
+                Canvas.SetLeft(MyApp.Tiles[c, r], Canvas.GetLeft(MyApp.Tiles[c, r]) + d);
             }
         }
 

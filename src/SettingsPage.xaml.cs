@@ -44,7 +44,7 @@ namespace _16Puzzle
             // initializing, so failures are ignored.
             try
             {
-                ((sender as Slider).GetBindingExpression(Slider.ValueProperty)).UpdateSource();
+                (sender as Slider).GetBindingExpression(Slider.ValueProperty).UpdateSource();
             } catch{}
 
         }
