@@ -82,8 +82,8 @@ namespace _16Puzzle
         private void GetPicture()
         {
             // Asks for a 432 x 432 picture (4 * 108), so the 16 slices cover it exactly.
-            photoChooser.PixelHeight = Tile.Dimension * 4;
-            photoChooser.PixelWidth = Tile.Dimension * 4;
+            photoChooser.PixelHeight = Tile.Dimension * App.MaxRow;
+            photoChooser.PixelWidth = Tile.Dimension * App.MaxCol;
             photoChooser.ShowCamera = true;
             photoChooser.Show();
         }
