@@ -13,7 +13,7 @@ namespace _16Puzzle
         public static List<int> UniqueRandoms(Int32 Count, Int32 LowerBoundary, Int32 UpperBoundary)
         {
             List<Int32> randomslist = new List<Int32>(1);
-            Int32 ctr = 0;
+            Int32 candidate = 0;
             // A new Random seeded from the clock on each call can give two calls made close
             // together the same sequence.
             Random randomizer = new Random();
@@ -21,10 +21,10 @@ namespace _16Puzzle
             // enough distinct values.
             while (randomslist.Count < Count)
             {
-                ctr = randomizer.Next(LowerBoundary, UpperBoundary);
-                if (!randomslist.Contains(ctr))
+                candidate = randomizer.Next(LowerBoundary, UpperBoundary);
+                if (!randomslist.Contains(candidate))
                 {
-                    randomslist.Add(ctr);
+                    randomslist.Add(candidate);
                 }
             }
             return randomslist;
